@@ -1,0 +1,20 @@
+using System;
+
+//JSON Classes
+
+namespace SimpleJSON
+{
+    /// <summary>
+    /// Type tags for SimpleJSON binary data; the numbers are stored, so they must not change.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}
