@@ -15,6 +15,10 @@ public class UnlockStage : MonoBehaviour {
 		requiredStarsText.text = LevelPopups.StageUnlockRequiredStars (stageIndex).ToString ();
 	}
 	
+	void OnMouseUpAsButton(){
+		ActionOnMouseUpAsButton();
+	}
+
 	public void ActionOnMouseUpAsButton() {
 		if (GameController.InClickedArea ()) {
 			int price = GetPrice (stageIndex);

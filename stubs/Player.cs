@@ -125,7 +125,7 @@ namespace UnityEngine
         /// <summary>Empties the world and the engine's state, for a fresh start in a test.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in AllObjects()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+            foreach (GameObject root in roots.ToList()) DestroyNow(root);
             roots.Clear();
             running.Clear();
             pendingDestroys.Clear();

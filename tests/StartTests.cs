@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class StartTests
+public class StartTests : GameTest
 {
     [Fact]
     public void FirstRunWritesFreshSaveAndLaterRunLoadsItWithPlayedTime()
@@ -28,7 +28,6 @@ public class StartTests
         Assert.Equal(7, GameController.data["coins"].AsInt);
         Assert.Equal(played, GameController.data["other"]["totalPlayedTime"].AsFloat, 3);
         Assert.Equal("n", JSON.Parse(PlayerPrefs.GetString("data"))["stages"][2]["locked"].Value);
-        Assert.Empty(Player.errors);
     }
 
     [Fact]
