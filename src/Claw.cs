@@ -162,7 +162,10 @@ public class Claw : MonoBehaviour
     }
     public void GoUpClaw()
     {        
-        Debug.Log("BasketTrigger.cs or Wheeltape.cs");
+        SliderJoint2D sliderJoint2D = tapes.GetComponent<SliderJoint2D>();
+        JointMotor2D jointMotor2D = sliderJoint2D.motor;
+        jointMotor2D.motorSpeed = motorUpSpeed;
+        sliderJoint2D.motor = jointMotor2D;
     }
     public void GoDownUpClawMove()
     {

@@ -15,5 +15,9 @@ public class addTeeterForce : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D coll){
+		// Only the toy's polygon collider is pushed, as the cannon does.
+		if(coll.gameObject.tag == "Toy" && coll.GetType() == typeof(PolygonCollider2D)){
+			coll.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(xForce, yForce));
+		}
 	}
 }

@@ -33,6 +33,7 @@ static class Game
         scenes.Clear();
         GameController.currentStage = GameController.currentLevel = StagesInputHandler.destPosIndex = 0;
         LevelPopups.levelNext = LevelPopups.levelRestart = false;
+        GameController.currentScreen = Screens.MainMenu;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scenes.TryGetValue(scene.name, out Action build)) Build(build);
