@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drags and snaps the shop strip between three pages, but only once the intro delay has passed and
+/// Drags and snaps the shop strip between five pages, but only once the intro delay has passed and
 /// the shop is the topmost pop-up.
 /// </summary>
 public class ShopInputHandler : MonoBehaviour {
@@ -26,7 +26,7 @@ public class ShopInputHandler : MonoBehaviour {
 	/// Page x positions, 11.5 apart; halfDistance is half that gap, so a release snaps to the
 	/// nearest page.
 	/// </summary>
-	public static float[] destValues = {0,-11.5f,-23};
+	public static float[] destValues = {0,-11.5f,-23,-34.5f,-46};
 	[HideInInspector]
 	public float	destPos;
 

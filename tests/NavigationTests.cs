@@ -127,16 +127,11 @@ public class NavigationTests : GameTest
         social.GetComponent<MainMenuScene>().Action = MainMenuScene.Actions.SocialMedia;
     }
 
-    static void ShopPrefab()
-    {
-        Game.Prefab("Shop", shop => Game.Obj("Strip", shop, typeof(ShopInputHandler)).GetComponent<ShopInputHandler>().navPoint = Game.Obj("Nav", shop));
-    }
-
     [Fact]
     public void MainMenuItemsOpenTheirScreensAndPopUps()
     {
         Game.Start();
-        ShopPrefab();
+        Prefabs.Register();
         Game.Load("MainMenu", MainMenu);
         Game.On("Stages", Game.Camera);
         Assert.Equal(ClawMainMenu.ClawActions.Closed, ClawMainMenu.Instance.clawAction);
@@ -302,9 +297,9 @@ public class NavigationTests : GameTest
         Assert.Equal(new[] { "StageUnlocked(Clone)" }, Game.PopUpNames());
     }
 
-    static LevelSellect[] levels;
+    internal static LevelSellect[] levels;
 
-    static void Stage0()
+    internal static void Stage0()
     {
         Game.Camera();
         Game.Add<SwipeDetector>("Swipes").minSwipeDistX = 0.5f;
