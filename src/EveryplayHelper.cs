@@ -27,23 +27,30 @@ public class EveryplayHelper : MonoBehaviour {
     public static IEnumerator CallEveryplay(){
 	  	screenshotState = ScreenshotState.NotTaken;
 		yield return new WaitForSeconds (2);
+		if (isReadyForRecording) {
+			Everyplay.StartRecording ();
+		}
     }
 
 
 	public static void PauseEveryplay(){
+		Everyplay.PauseRecording ();
     }
 
     public static void ResumeEveryplay(){
+		Everyplay.ResumeRecording ();
     }
 
     public static void StopEveryplay(){
+		Everyplay.StopRecording ();
     }
 
 	public static void PlayLastRecording(){
-
+		Everyplay.PlayLastRecording ();
 	}
 
 	public static void TakeThumbnail(){
+		Everyplay.TakeThumbnail ();
 	}
 
 	/// <summary>
@@ -108,7 +115,7 @@ public class EveryplayHelper : MonoBehaviour {
     }
 
 	private void ThumbnailTextureReady(Texture2D texture, bool portrait){
-
+		screenshot = texture;
 	}
 
 

@@ -91,13 +91,25 @@ namespace UnityEngine
             for (float t = 0; t < seconds - 1e-5f; t += dt) Frame(dt);
         }
 
-        /// <summary>A tap on the object: Fire1 goes down over it for one frame (OnMouseDown), then up (OnMouseUp, OnMouseUpAsButton).</summary>
+        /// <summary>A tap on the object: Press, then Release.</summary>
         public static void Click(GameObject target)
+        {
+            Press(target);
+            Release(target);
+        }
+
+        /// <summary>Fire1 goes down over the object for a frame (OnMouseDown); the host may move the pointer before Release.</summary>
+        public static void Press(GameObject target)
         {
             Input.mousePosition = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero;
             Input.PressButton("Fire1");
             mouseDownTarget = target;
             Frame();
+        }
+
+        /// <summary>Fire1 goes up at the pointer for a frame (OnMouseUp, OnMouseUpAsButton).</summary>
+        public static void Release(GameObject target)
+        {
             Input.ReleaseButton("Fire1");
             mouseUpTarget = target;
             Frame();
