@@ -56,10 +56,7 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-        public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -114,7 +111,7 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = name };
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
             foreach (GameObject go in Player.AllObjects().Where(g => g.transform.root.gameObject.kept))
-                Player.Send(go, "OnLevelWasLoaded", null, false);
+                Player.Send(go, "OnLevelWasLoaded", null);
         }
 
         internal static void Reset()

@@ -31,7 +31,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name, false) { tag = source.tag, layer = source.layer, active = source.active };
+            GameObject copy = new GameObject(source.name, false) { tag = source.tag, active = source.active };
             map[source] = copy;
             copy.components.Clear();
             foreach (Component c in source.components)

@@ -22,11 +22,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
     }
 
     public sealed class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-    public sealed class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+    public sealed class BoxCollider2D : Collider2D { }
     public sealed class PolygonCollider2D : Collider2D { }
 
     public struct ContactPoint2D
@@ -38,25 +37,20 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public Vector2 relativeVelocity;
         public ContactPoint2D[] contacts = new ContactPoint2D[0];
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct JointMotor2D
     {
         public float motorSpeed;
-        public float maxMotorTorque;
     }
 
     public class Joint2D : Behaviour
     {
-        public Rigidbody2D connectedBody;
         public Vector2 anchor;
-        public Vector2 connectedAnchor;
     }
 
     public sealed class SliderJoint2D : Joint2D
@@ -87,8 +81,6 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void Apply() { }
         public bool LoadImage(byte[] data) { return data != null; }
     }
 
@@ -96,7 +88,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public int sortingOrder;
     }
 
     /// <summary>Keeps the parameters the scripts set; a trigger stays set until the host reads it.</summary>
@@ -123,10 +114,8 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour
     {
-        public bool isPlaying;
         public int timesPlayed;
-        public bool Play() { isPlaying = true; timesPlayed++; return true; }
-        public void Stop() { isPlaying = false; }
+        public bool Play() { timesPlayed++; return true; }
     }
 
     /// <summary>Sound art: a blank placeholder of a given length.</summary>
@@ -139,25 +128,17 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
         public bool isPlaying { get; private set; }
         [System.NonSerialized] public readonly System.Collections.Generic.List<AudioClip> oneShots = new System.Collections.Generic.List<AudioClip>();
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
-        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
     }
 
     /// <summary>An effect object; no particles are emitted.</summary>
     public sealed class ParticleSystem : Component
     {
         public float startLifetime = 1f;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 }

@@ -9,17 +9,13 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1f;
         public static float timeSinceLevelLoad { get; internal set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float fixedDeltaTime { get { return Player.fixedDeltaTime; } }
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             timeSinceLevelLoad += deltaTime;
@@ -28,8 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
-            frameCount = 0;
+            time = deltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
             timeScale = 1f;
         }
     }
@@ -128,8 +123,6 @@ namespace UnityEngine
         /// <summary>Set false to keep the log quiet.</summary>
         public static bool echo = true;
         public static void Log(object message) { if (echo) Console.WriteLine(message); }
-        public static void LogWarning(object message) { if (echo) Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine(e); }
     }
 
@@ -139,7 +132,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float depth;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;

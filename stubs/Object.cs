@@ -50,8 +50,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
@@ -60,7 +58,6 @@ namespace UnityEngine
         [NonSerialized] internal bool isAsset;
         [NonSerialized] internal bool kept;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, true, components) { }
@@ -102,7 +99,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>()
         {
             T own = GetComponent<T>();
@@ -120,26 +116,11 @@ namespace UnityEngine
             if (value != active) Player.Transition(this, () => active = value);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
-        public void SendMessage(string methodName) { Player.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Player.Send(this, methodName, new[] { value }, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Player.Send(this, methodName, new[] { value }, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Player.Send(this, methodName, null, false); }
+        public void SendMessage(string methodName) { Player.Send(this, methodName, null); }
+        public void SendMessage(string methodName, object value) { Player.Send(this, methodName, new[] { value }); }
 
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Player.roots.ToList())
-                    if (root.Live && root.name == parts[0])
-                    {
-                        Transform t = root.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.Live) return t.gameObject;
-                    }
-                return null;
-            }
             return Player.AllObjects().FirstOrDefault(g => g.Live && g.name == name);
         }
     }
@@ -152,11 +133,8 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public bool CompareTag(string t) { return owner.tag == t; }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
@@ -175,7 +153,6 @@ namespace UnityEngine
                     Player.Invoke(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -190,17 +167,8 @@ namespace UnityEngine
             MethodInfo m = Player.FindMethod(GetType(), methodName, 0);
             return Player.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Player.FindMethod(GetType(), methodName, 1);
-            return Player.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
-        }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -227,10 +195,7 @@ namespace UnityEngine
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -260,10 +225,6 @@ namespace UnityEngine
             }
             return current;
         }
-
-        public void Translate(Vector3 translation) { position = position + translation; }
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
     }
 
     public sealed class RectTransform : Transform

@@ -67,8 +67,7 @@ namespace UnityEngine
             }
             SendMouseEvents();
             foreach (MonoBehaviour mb in LiveBehaviours()) if (Runs(mb)) { StartOnce(mb); Invoke(mb, "Update"); }
-            Resume(c => c.frame < frame && (c.wait == null || (c.wait is WaitForSeconds w && Time.time >= c.resumeAt)) || c.wait is Coroutine other && other.done);
-            foreach (MonoBehaviour mb in LiveBehaviours()) if (Runs(mb) && mb.started) Invoke(mb, "LateUpdate");
+            Resume(c => c.frame < frame && (c.wait == null || (c.wait is WaitForSeconds && Time.time >= c.resumeAt)) || c.wait is Coroutine other && other.done);
             Resume(c => c.wait is WaitForEndOfFrame);
             foreach (KeyValuePair<Object, float> due in pendingDestroys.Where(d => d.Value <= Time.time).ToList())
             {
@@ -119,11 +118,11 @@ namespace UnityEngine
         {
             GameObject down = mouseDownTarget, up = mouseUpTarget;
             mouseDownTarget = mouseUpTarget = null;
-            if (Clickable(down)) Send(down, "OnMouseDown", null, false);
+            if (Clickable(down)) Send(down, "OnMouseDown", null);
             if (Clickable(up))
             {
-                Send(up, "OnMouseUp", null, false);
-                Send(up, "OnMouseUpAsButton", null, false);
+                Send(up, "OnMouseUp", null);
+                Send(up, "OnMouseUpAsButton", null);
             }
         }
 
@@ -251,9 +250,6 @@ namespace UnityEngine
             {
                 if (go.Live) Transition(go, () => go.active = false);
                 List<GameObject> tree = Subtree(go);
-                foreach (GameObject g in tree)
-                    foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
-                        if (mb.awoken) Invoke(mb, "OnDestroy");
                 if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
                 roots.Remove(go);
                 foreach (GameObject g in tree)
@@ -267,7 +263,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     if (mb.awoken && mb.isEnabled && mb.gameObject.Live) Invoke(mb, "OnDisable");
-                    if (mb.awoken) Invoke(mb, "OnDestroy");
                     mb.coroutines.ToList().ForEach(r => r.Stop());
                 }
                 c.gameObject.components.Remove(c);
@@ -277,11 +272,11 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every script on a live object, reaching private methods as Unity does.</summary>
-        internal static void Send(GameObject go, string name, object[] args, bool onlyEnabled)
+        internal static void Send(GameObject go, string name, object[] args)
         {
             if (go == null || !go.Live) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                if (!mb.destroyed && (!onlyEnabled || mb.isEnabled)) Invoke(mb, name, args);
+                if (!mb.destroyed) Invoke(mb, name, args);
         }
 
         /// <summary>Sends a message to every live script in the world (application events).</summary>
@@ -325,7 +320,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             if (!owner.gameObject.Live) { c.done = true; return c; }
             owner.coroutines.Add(c);
@@ -391,7 +386,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal YieldInstruction wait;
