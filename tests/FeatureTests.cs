@@ -127,6 +127,12 @@ public class FeatureTests : GameTest
             swap.imgActive = active;
             Game.Button<BackButton>("Back");
             Game.Add<LevelButtons>("Counter").Button = LevelButtons.Buttons.Counter;
+            Game.Add<ClawControls>("Down").Action = ClawControls.Actions.Down;
+            CoinsButton coins = Game.Add<CoinsButton>("Coins");
+            DiamondsButton diamonds = Game.Add<DiamondsButton>("Diamonds");
+            TotalStars stars = Game.Add<TotalStars>("Stars");
+            coins.authomaticPlacement = diamonds.authomaticPlacement = stars.authomaticPlacement = true;
+            coins.textComp = diamonds.textComp = stars.textComp = Game.Text("Values");
             Game.Obj("Fixer", null, typeof(TextBugFixer));
             Game.Text("Label").enabled = false;
         });
@@ -151,6 +157,10 @@ public class FeatureTests : GameTest
         Vector3 corner = cam.ViewportToWorldPoint(new Vector3(0, 0, 0));
         Assert.True(new Vector3(corner.x + 0.7f, corner.y + 0.705f, 0) == GameObject.Find("Back").transform.position);
         Assert.True(new Vector3(corner.x + 0.5f, -corner.y + 0.5f, 0) == GameObject.Find("Counter").transform.position);
+        Assert.True(new Vector3(-corner.x - 2.3f, corner.y + 0.7f, 0) == GameObject.Find("Down").transform.position);
+        Assert.True(new Vector3(1.26f, -corner.y - 0.7f, 0) == GameObject.Find("Coins").transform.position);
+        Assert.True(new Vector3(corner.x + 2.7f, -corner.y - 0.7f, 0) == GameObject.Find("Diamonds").transform.position);
+        Assert.True(new Vector3(-corner.x - 1.7f, -corner.y - 0.7f, 0) == GameObject.Find("Stars").transform.position);
         Player.Press(GameObject.Find("Back"));
         Assert.False(GameController.draggingEnabled);
         Player.Release(GameObject.Find("Back"));
