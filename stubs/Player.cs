@@ -24,7 +24,6 @@ namespace UnityEngine
 
         /// <summary>Exceptions thrown by the scripts; Unity logs them and goes on, and so does this loop.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
-        public static float fixedDeltaTime = 0.02f;
 
         public static IEnumerable<GameObject> AllObjects()
         {
