@@ -25,6 +25,7 @@ public class BuyTime : MonoBehaviour {
 			// Price grows with each showing: 200, 400, 600 diamonds for the first three.
 			price = 200 * (LevelTimer.Instance.timesBuyTimeWasShowed+1);
 			text.text = price.ToString ();
+			LevelTimer.Instance.timesBuyTimeWasShowed++;
 		}
 		else if (Action == Actions.Free) {
 			CheckAdAvailability ();

@@ -226,6 +226,7 @@ public class Claw : MonoBehaviour
         ControlsManager.Instance.SetControlsEnabledState(false);
         // The new claw's Awake runs here, so Instance points to it before this object is disabled.
         Instantiate(Resources.Load("Claw"), startPos, Quaternion.identity);
+        Instance.timesClawWasFixed = timesClawWasFixed;
         gameObject.SetActive(false);
         LevelController.Instance.fixClawButton.SetActive(false);
         LevelController.Instance.FixClawEfect();

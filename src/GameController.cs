@@ -357,7 +357,7 @@ public class GameController : MonoBehaviour {
 		float totalPlayedTime = data ["other"] ["totalPlayedTime"].AsFloat + Time.time;
 		data ["other"]["totalPlayedTime"] = totalPlayedTime.ToString();
 
-		AnalyticsController.ApplicationQuit (Time.time);
+		AnalyticsController.ApplicationQuit (totalPlayedTime);
 
 		data ["other"] ["lastTimeApplicationInactive"] = System.DateTime.UtcNow.ToString (timeFormat);
 		SaveData ();

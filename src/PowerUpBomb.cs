@@ -13,21 +13,21 @@ public class PowerUpBomb : MonoBehaviour
     public bool isBtnEnabled = true;
 
     void Start() {
-        textComp.text = GameController.data["helps"]["bomb"].Value;
+        textComp.text = GameController.data["helps"]["fixclaw"].Value;
         // With zero bombs the button starts grey.
-        if(GameController.data["helps"]["bomb"].AsInt == 0) {
+        if(GameController.data["helps"]["fixclaw"].AsInt == 0) {
             GetComponent<SpriteRenderer>().sprite = imgDisabled;
         }
     }
 
     void OnMouseDown() {
-        if (isBtnEnabled && GameController.data["helps"]["bomb"].AsInt > 0) {
+        if (isBtnEnabled && GameController.data["helps"]["fixclaw"].AsInt > 0) {
             Instantiate(Resources.Load("PowerUpBomb"));
             // Count is kept as a string in save data.
-            GameController.data["helps"]["bomb"] = (GameController.data["helps"]["bomb"].AsInt - 1).ToString();
-            textComp.text = GameController.data["helps"]["bomb"].Value;
+            GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt - 1).ToString();
+            textComp.text = GameController.data["helps"]["fixclaw"].Value;
 
-            if (GameController.data["helps"]["bomb"].AsInt == 0) {
+            if (GameController.data["helps"]["fixclaw"].AsInt == 0) {
                 GetComponent<SpriteRenderer>().sprite = imgDisabled;
             }
         }

@@ -144,6 +144,54 @@ public class Shop : MonoBehaviour
 			}else{
 				BuyDiamonds (coins3Price);
 			}
+		}else if (Action == Actions.FixClaw0){
+			if (GameController.data["diamonds"].AsInt >= fixclaw0Price){
+				IAP.DebitBalance (fixclaw0Price);
+				GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt + fixclaw0Gain).ToString();
+				ValueEvents.FixclawUpdateAction ();
+				ValueEvents.DiamondsUpdateAction ();
+				GameController.Instance.SaveData ();
+                ShopSuccess.Action = ShopSuccess.Actions.Fixclaw;
+                GameController.Instance.InstantiatePopUp("Shop/Success");
+			}else{
+				BuyDiamonds (fixclaw0Price);
+			}
+		}else if (Action == Actions.FixClaw1){
+			if (GameController.data["diamonds"].AsInt >= fixclaw1Price){
+				IAP.DebitBalance (fixclaw1Price);
+				GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt + fixclaw1Gain).ToString();
+				ValueEvents.FixclawUpdateAction ();
+				ValueEvents.DiamondsUpdateAction ();
+				GameController.Instance.SaveData ();
+                ShopSuccess.Action = ShopSuccess.Actions.Fixclaw;
+                GameController.Instance.InstantiatePopUp("Shop/Success");
+			}else{
+				BuyDiamonds (fixclaw1Price);
+			}
+		}else if (Action == Actions.FixClaw2){
+			if (GameController.data["diamonds"].AsInt >= fixclaw2Price){
+				IAP.DebitBalance (fixclaw2Price);
+				GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt + fixclaw2Gain).ToString();
+				ValueEvents.FixclawUpdateAction ();
+				ValueEvents.DiamondsUpdateAction ();
+				GameController.Instance.SaveData ();
+                ShopSuccess.Action = ShopSuccess.Actions.Fixclaw;
+                GameController.Instance.InstantiatePopUp("Shop/Success");
+			}else{
+				BuyDiamonds (fixclaw2Price);
+			}
+		}else if (Action == Actions.FixClaw3){
+			if (GameController.data["diamonds"].AsInt >= fixclaw3Price){
+				IAP.DebitBalance (fixclaw3Price);
+				GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt + fixclaw3Gain).ToString();
+				ValueEvents.FixclawUpdateAction ();
+				ValueEvents.DiamondsUpdateAction ();
+				GameController.Instance.SaveData ();
+                ShopSuccess.Action = ShopSuccess.Actions.Fixclaw;
+                GameController.Instance.InstantiatePopUp("Shop/Success");
+			}else{
+				BuyDiamonds (fixclaw3Price);
+			}
 		}else if (Action == Actions.Tab0){
 			ShopInputHandler.Instance.destPos = ShopInputHandler.destValues [0];
 			ShopInputHandler.Instance.NavPointPos ();

@@ -62,10 +62,12 @@ public class EconomyTests : GameTest
         Assert.NotNull(GameObject.Find("clawFixedEffect(Clone)"));
         Assert.Equal("Free", Analytics.events.Last().Value["FixType"]);
 
-        Level.Collide(spike, Claw.Instance.tapes.transform);
+        Level.Collide(spike, Claw.Instance.leftPart.transform);
+        Level.Collide(spike, Claw.Instance.rightPart.transform);
         Tap("FixClawButton");
         Player.Frame();
-        Assert.Equal("50", Label("BuyFix"));
+        Assert.Equal("200", Label("BuyFix"));
+        Data["diamonds"] = "220";
         Tap("BuyFix");
         Assert.Empty(GameController.PopUps);
         Assert.Equal("20", JSON.Parse(PlayerPrefs.GetString("data"))["diamonds"].Value);
@@ -165,6 +167,13 @@ public class EconomyTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Player.Run(4.5f);
         Assert.Equal(new[] { "BuyTime(Clone)" }, Game.PopUpNames());
+        Player.Frame();
+        Assert.Equal("400", Label("BuyTimeButton"));
+        Data["diamonds"] = "400";
+        Tap("BuyTimeButton");
+        Player.Run(4.5f);
+        Player.Frame();
+        Assert.Equal("600", Label("BuyTimeButton"));
         Game.Key(KeyCode.Escape);
         Player.Run(1.3f);
         Assert.Equal(new[] { "Result(Clone)" }, Game.PopUpNames());
@@ -293,6 +302,16 @@ public class EconomyTests : GameTest
         Player.Frame();
         Assert.Equal(new[] { 50, 20 }, new[] { Data["diamonds"].AsInt, Data["coins"].AsInt });
         Assert.Equal("Coins added", Label("Title"));
+        Game.Key(KeyCode.Escape);
+        Data["diamonds"] = "100";
+        Tap("FixClaw0");
+        Assert.Equal(150, ShopBuyDiamonds.required);
+        Game.Key(KeyCode.Escape);
+        Data["diamonds"] = "300";
+        Tap("FixClaw0");
+        Player.Frame();
+        Assert.Equal(new[] { 50, 10 }, new[] { Data["diamonds"].AsInt, Data["helps"]["fixclaw"].AsInt });
+        Assert.Equal("Fix claw added", Label("Title"));
         Game.Key(KeyCode.Escape);
 
         Tap("Coins1");

@@ -52,17 +52,16 @@ public class PowerUpTests : GameTest
     {
         Game.Start();
         Level.Play(0, 2);
-        Data["helps"]["bomb"] = "2";
         Data["helps"]["gravity"] = "1";
         Data["helps"]["decrease"] = "1";
         Game.Build(Panel);
         Player.Frame();
         Assert.True(Shown("Go") && Shown("BombHint"));
-        Assert.Equal("2", GameObject.Find("BombText").GetComponent<Text>().text);
+        Assert.Equal("5", GameObject.Find("BombText").GetComponent<Text>().text);
 
         GameObject bombButton = GameObject.Find("Bomb");
         Player.Click(bombButton);
-        Assert.Equal("1", GameObject.Find("BombText").GetComponent<Text>().text);
+        Assert.Equal("4", GameObject.Find("BombText").GetComponent<Text>().text);
         Assert.True(Shown("BombHint"));
         Player.Run(1.1f);
         Assert.False(Shown("Go"));
@@ -70,6 +69,7 @@ public class PowerUpTests : GameTest
         Player.Run(1f);
         Assert.Null(GameObject.Find("PowerUpBomb(Clone)"));
 
+        Data["helps"]["fixclaw"] = "1";
         Player.Press(bombButton);
         Assert.False(Shown("BombHint"));
         Assert.Same(off, bombButton.GetComponent<SpriteRenderer>().sprite);

@@ -25,7 +25,7 @@ static class Prefabs
             ShopInputHandler strip = Game.Add<ShopInputHandler>("Strip", shop);
             strip.speed = 10;
             strip.navPoint = Game.Obj("NavPoint", shop);
-            foreach (string item in new[] { "Diamonds0", "Diamonds1", "Coins0", "Coins1", "Coins3", "Tab1" })
+            foreach (string item in new[] { "Diamonds0", "Diamonds1", "Coins0", "Coins1", "Coins3", "FixClaw0", "Tab1" })
                 Game.Button<Shop>(item, strip.gameObject).Action = (Shop.Actions)System.Enum.Parse(typeof(Shop.Actions), item);
         });
         Game.Prefab("Shop/BuyDiamonds", popUp =>

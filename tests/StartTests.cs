@@ -1,6 +1,7 @@
 using System.Linq;
 using SimpleJSON;
 using UnityEngine;
+using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -27,6 +28,9 @@ public class StartTests : GameTest
         Game.Start(folder);
         Assert.Equal(7, GameController.data["coins"].AsInt);
         Assert.Equal(played, GameController.data["other"]["totalPlayedTime"].AsFloat, 3);
+        Player.Run(1f);
+        Application.Quit();
+        Assert.Equal(GameController.data["other"]["totalPlayedTime"].AsFloat, (float)Analytics.events.Last().Value["totalPlayedTime"]);
         Assert.Equal("n", JSON.Parse(PlayerPrefs.GetString("data"))["stages"][2]["locked"].Value);
     }
 
