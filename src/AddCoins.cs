@@ -83,10 +83,10 @@ public class AddCoins : MonoBehaviour {
 	}
 
 	void OnEnable(){
-		isActive = true;
+		if(Action == Actions.Buy) isActive = true;
 	}
 
 	void OnDisable(){
-		isActive = false;
+		if(Action == Actions.Buy) isActive = false;
 	}
 }

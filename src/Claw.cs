@@ -52,6 +52,7 @@ public class Claw : MonoBehaviour
     private float motorDownSpeed;
     private float motorUpSpeed;
     private Vector3 startPos;
+    private bool stabilized;
 
     void Awake()
     {
@@ -149,8 +150,7 @@ public class Claw : MonoBehaviour
                 jointMotor2D.motorSpeed = Mathf.Abs(jointMotor2D.motorSpeed);
                 hingeJoint2D.motor = jointMotor2D;
             }
-            // Divides drag by 100 to undo the multiply in ClawStabilization; the two must stay
-            // paired or drag drifts by 100x.
+            // Divides drag by 100 to undo the multiply in ClawStabilization, only after one.
             ResetClawStabilization();
             clawAction = ClawActions.Closed;
         }
@@ -187,8 +187,9 @@ public class Claw : MonoBehaviour
     private void ClawStabilization()
     {
         // Skipped when a part is destroyed, since its components would then be inactive.
-        if (leftPart.activeSelf && rightPart.activeSelf && clawCircle.activeSelf)
+        if (!stabilized && leftPart.activeSelf && rightPart.activeSelf && clawCircle.activeSelf)
         {            
+            stabilized = true;
             clawCircle.GetComponent<HingeJoint2D>().useLimits = true;
             rightPart.GetComponent<Rigidbody2D>().angularVelocity = 0;
             leftPart.GetComponent<Rigidbody2D>().angularVelocity = 0;
@@ -196,8 +197,8 @@ public class Claw : MonoBehaviour
             rightPart.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             leftPart.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             clawCircle.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-            // Multiplies rather than sets, so each extra run without a reset raises drag another
-            // 100 times.
+            // Multiplies rather than sets; skipped while already stabilized, so drag is only ever
+            // its base value or 100 times it.
             rightPart.GetComponent<Rigidbody2D>().angularDrag *= 100;
             leftPart.GetComponent<Rigidbody2D>().angularDrag *= 100;
             clawCircle.GetComponent<Rigidbody2D>().angularDrag *= 100;
@@ -208,8 +209,9 @@ public class Claw : MonoBehaviour
     private void ResetClawStabilization()
     {
         
-        if (leftPart.activeSelf && rightPart.activeSelf && clawCircle.activeSelf)
+        if (stabilized && leftPart.activeSelf && rightPart.activeSelf && clawCircle.activeSelf)
         {
+            stabilized = false;
             clawCircle.GetComponent<HingeJoint2D>().useLimits = false;
             rightPart.GetComponent<Rigidbody2D>().angularDrag /= 100;
             leftPart.GetComponent<Rigidbody2D>().angularDrag /= 100;

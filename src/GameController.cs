@@ -119,13 +119,16 @@ public class GameController : MonoBehaviour {
 				LevelPopups.Instance.Show ();
 			}else if(FixClaw.Instance != null && ShopSuccess.isActive){
 				DestroyPopUp();
+				ShopSuccess.isActive = false;
 				FixClaw.Instance.FixClawAction();
 			
 			}else if(FixToys.Instance != null && ShopSuccess.isActive){
 				DestroyPopUp();
+				ShopSuccess.isActive = false;
 				FixToys.Instance.FixToysButton();
 			}else if(BuyTime.Instance != null && ShopSuccess.isActive){
 				DestroyPopUp();
+				ShopSuccess.isActive = false;
 				BuyTime.Instance.BuyTimeAction();
 			}
 			else {

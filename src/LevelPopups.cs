@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Picks which popup appears when a level screen opens after Next or Restart; also holds the star
@@ -28,6 +29,7 @@ public class LevelPopups : MonoBehaviour
             // popup, because currentLevel + 1 > 0 is true for any level from 0 up.
             if (GameController.currentStage == 4 && GameController.currentLevel + 1 > 0)
             {
+                levelNext = false;
                 GameController.Instance.InstantiatePopUp("MoreLevelsSoon");
                 return;
             }
@@ -51,6 +53,7 @@ public class LevelPopups : MonoBehaviour
             }
             else
             {
+                levelNext = false;
                 GameController.Instance.InstantiatePopUp("MoreLevelsSoon");
             }
         }
@@ -117,12 +120,12 @@ public class LevelPopups : MonoBehaviour
                     Time.time > 600)
                 {
                     GameController.Instance.InstantiatePopUp("RateUs");
-                    // The stored time uses timeFormat and is read back with DateTime.Parse.
+                    // The stored time is UTC in timeFormat and is read back as UTC.
                     GameController.data["other"]["lastTimeRateUsShowed"] = DateTime.UtcNow.ToString(GameController.timeFormat);
                 }
                 else if (GameController.data["other"]["lastTimeRateUsShowed"].Value != string.Empty)
                 {
-                    if (DateTime.UtcNow.Subtract(DateTime.Parse(GameController.data["other"]["lastTimeRateUsShowed"].Value)).TotalDays > 1
+                    if (DateTime.UtcNow.Subtract(DateTime.ParseExact(GameController.data["other"]["lastTimeRateUsShowed"].Value, GameController.timeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal)).TotalDays > 1
                         && Time.time > 600)
                     {
                         GameController.Instance.InstantiatePopUp("RateUs");

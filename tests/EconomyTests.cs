@@ -82,7 +82,12 @@ public class EconomyTests : GameTest
         Assert.Equal(new[] { "FixClaw(Clone)", "Success(Clone)" }, Game.PopUpNames());
         Game.Key(KeyCode.Escape);
         Assert.False(fixedOnce.gameObject.activeSelf);
-        Assert.True(Data["diamonds"].AsInt < 320);
+        Assert.Equal(170, Data["diamonds"].AsInt);
+        Assert.Empty(GameController.PopUps);
+        Assert.Equal(1f, Time.timeScale);
+        Level.controller.CallShowResult();
+        Player.Run(1.3f);
+        Assert.Equal(3, Analytics.events.Last(e => e.Key == "LevelResult").Value["ClawFixedTimes"]);
     }
 
     [Fact]
@@ -100,11 +105,9 @@ public class EconomyTests : GameTest
         Assert.Equal("150", Label("BuyToys"));
         Tap("BuyToys");
         Assert.Equal(50, ShopBuyDiamonds.required);
+        Purchase("diamonds0");
         Game.Key(KeyCode.Escape);
-
-        Data["diamonds"] = "500";
-        Tap("BuyToys");
-        Assert.Equal(350, Data["diamonds"].AsInt);
+        Assert.Equal(250, Data["diamonds"].AsInt);
         Assert.All(Level.toys, toy => Assert.True(toy.gameObject.activeSelf));
         Assert.Equal(new Vector3(-2, 0, 0), Level.toys[0].transform.localPosition);
         Assert.Equal(0, LevelController.destroyedToys);
@@ -156,13 +159,12 @@ public class EconomyTests : GameTest
         Assert.Null(GameObject.Find("FreeTime"));
         Tap("BuyTimeButton");
         Assert.Equal(100, ShopBuyDiamonds.required);
+        Purchase("diamonds0");
         Game.Key(KeyCode.Escape);
-
-        Data["diamonds"] = "250";
-        Tap("BuyTimeButton");
         Player.Frame();
-        Assert.Equal(50, Data["diamonds"].AsInt);
+        Assert.Equal(200, Data["diamonds"].AsInt);
         Assert.Empty(GameController.PopUps);
+        Assert.True(ControlsManager.Instance.CheckIfControlsEnabled());
         Assert.Equal(0f, GameObject.Find("Chart").GetComponent<Image>().fillAmount);
         Assert.Equal(1f, Time.timeScale);
         Player.Run(4.5f);
@@ -231,9 +233,6 @@ public class EconomyTests : GameTest
         Assert.Equal(new[] { "AddCoins(Clone)" }, Game.PopUpNames());
         Assert.Equal("250", Label("BuyCoins"));
         Assert.Null(GameObject.Find("FreeHolder"));
-        Game.Key(KeyCode.Escape);
-        Advertisement.ready = true;
-        Tap("CoinsButton");
         Tap("BuyCoins");
         Assert.Equal(150, ShopBuyDiamonds.required);
         Purchase("diamonds0");
@@ -244,6 +243,7 @@ public class EconomyTests : GameTest
         Assert.Equal(new[] { "Objective(Clone)" }, Game.PopUpNames());
         Assert.False(GameObject.Find("CoinsButton").GetComponent<SpriteRenderer>().enabled);
         Game.Key(KeyCode.Escape);
+        Advertisement.ready = true;
 
         Data["coins"] = "2";
         ValueEvents.CoinsUpdateAction();

@@ -41,6 +41,8 @@ public class LevelTests : GameTest
         Assert.Equal(-200f, Level.Motor(claw.leftPart));
         Assert.Equal(200f, Level.Motor(claw.rightPart));
         Assert.Same(Level.hover, claw.clawCircle.GetComponent<SpriteRenderer>().sprite);
+        Rigidbody2D left = claw.leftPart.GetComponent<Rigidbody2D>();
+        Assert.Equal(0.05f, left.angularDrag);
         Input.ReleaseKey(KeyCode.A);
         Player.Frame();
         Assert.Equal(Claw.ClawActions.Opened, claw.clawAction);
@@ -49,10 +51,14 @@ public class LevelTests : GameTest
         int clicks = 0;
         ClawControls.GrabBtnClicked count = () => clicks++;
         ClawControls.OnClicked += count;
+        Player.Run(0.4f);
         Level.grab.BtnDown();
         Assert.Equal(Claw.ClawActions.Closed, claw.clawAction);
+        Assert.Equal(0.05f, left.angularDrag, 5);
         Level.grab.BtnUp();
         Assert.Equal(Claw.ClawActions.Opened, claw.clawAction);
+        Player.Run(1.1f);
+        Assert.Equal(5f, left.angularDrag, 4);
         ControlsManager.Instance.SetControlsEnabledState(false);
         Level.grab.BtnDown();
         Time.timeScale = 0;

@@ -40,7 +40,6 @@ public class NavigationTests : GameTest
     [InlineData(Screens.Stages, "MainMenu")]
     [InlineData(Screens.LevelsInputHandler, "Stages")]
     [InlineData(Screens.Credits, "Options")]
-    [InlineData(Screens.Options, "MainMenu")]
     public void BackWithNoPopUpLeavesTheScreen(Screens screen, string scene)
     {
         Game.Start();
@@ -162,9 +161,13 @@ public class NavigationTests : GameTest
         Assert.Equal("Stages", Game.SceneName);
 
         Game.Load("MainMenu");
+        Game.On("Options", () => Game.Obj("Options", null, typeof(Options)));
         Player.Click(GameObject.Find("Options"));
         Player.Run(0.3f);
         Assert.Equal("Options", Game.SceneName);
+        Game.Key(KeyCode.Escape);
+        Player.Run(0.3f);
+        Assert.Equal("MainMenu", Game.SceneName);
     }
 
     [Fact]
@@ -394,7 +397,9 @@ public class NavigationTests : GameTest
         LevelPopups.levelNext = true;
         Game.Load("Stage4", Stage0);
         Assert.Equal(new[] { "MoreLevelsSoon(Clone)" }, Game.PopUpNames());
-        LevelPopups.levelNext = false;
+        GameController.currentStage = 2;
+        Game.Load("Stage2");
+        Assert.Empty(GameController.PopUps);
     }
 
     [Fact]
@@ -416,10 +421,17 @@ public class NavigationTests : GameTest
         LevelPopups.levelNext = true;
         Game.Load("Stage0");
         Assert.Equal(new[] { "Objective(Clone)" }, Game.PopUpNames());
-        Data["other"]["lastTimeRateUsShowed"] = System.DateTime.UtcNow.AddDays(-2).ToString(GameController.timeFormat);
-        LevelPopups.levelNext = true;
-        Game.Load("Stage0");
-        Assert.Contains("RateUs(Clone)", Game.PopUpNames());
+        foreach (var (zone, hours, shown) in new[] { ("Asia/Tokyo", 26, true), ("America/Los_Angeles", 20, false) })
+        {
+            System.Environment.SetEnvironmentVariable("TZ", zone);
+            System.TimeZoneInfo.ClearCachedData();
+            Data["other"]["lastTimeRateUsShowed"] = System.DateTime.UtcNow.AddHours(-hours).ToString(GameController.timeFormat);
+            LevelPopups.levelNext = true;
+            Game.Load("Stage0");
+            Assert.Equal(shown, Game.PopUpNames().Contains("RateUs(Clone)"));
+        }
+        System.Environment.SetEnvironmentVariable("TZ", null);
+        System.TimeZoneInfo.ClearCachedData();
     }
 
     [Fact]
