@@ -48,7 +48,7 @@ public class Bomb : MonoBehaviour {
 			// Bomb is dropped
 			if(Input.GetButtonUp("Fire1")){
 				bombDraging = false;
-				GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 200);
+				GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 200 / 255f);
 				StartCoroutine(waitTime());
 			}
 		}

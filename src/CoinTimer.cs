@@ -55,9 +55,9 @@ public class CoinTimer : MonoBehaviour
     void Timer() {
         ResetData();
 
-        // Seeds the delta from startup time, so the first Update after a restart subtracts the
-        // whole time since launch from the fresh countdown.
-        myDeltaTime = Time.realtimeSinceStartup;
+        // Seeds the last frame's time with now, so the first Update after a start or a resume
+        // does not subtract the time spent away, which InitCheck has already credited.
+        lastTime = Time.realtimeSinceStartup;
         InitCheck();
         CallTimer();
     }

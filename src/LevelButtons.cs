@@ -40,7 +40,7 @@ public class LevelButtons : MonoBehaviour {
 		} else if(Button == Buttons.Counter){
 			Vector3 temp = transform.position;
 			temp.x = Camera.main.ViewportToWorldPoint (new Vector3(0, 0, 0)).x + 0.5f;
-			temp.y = Camera.main.ViewportToWorldPoint (new Vector3(0, 1, 0)).y + 0.5f;
+			temp.y = Camera.main.ViewportToWorldPoint (new Vector3(0, 1, 0)).y - 0.5f;
 			transform.position = temp;
 		} 
 		

@@ -37,6 +37,9 @@ public class PowerUpDecrease : MonoBehaviour {
     }
 
     IEnumerator enableDecrease() {
+        // Setting the flag blocks further presses, since the button checks it, also while the
+        // effect plays.
+        decreaseEnabled = true;
         SoundEffects.Instance.PowerUpSound();
         Instantiate(Resources.Load("DecreaseEffect"));
         SoundEffects.Instance.PowerUpSound();
@@ -49,8 +52,6 @@ public class PowerUpDecrease : MonoBehaviour {
             // gives 0.5625.
             toy.transform.localScale = new Vector3(toy.transform.localScale.x*0.75f, toy.transform.localScale.y*0.75f, 1f);
         }
-        // Setting the flag blocks further presses, since the button checks it.
-        decreaseEnabled = true;
 
         GameController.data["helps"]["decrease"].Value = (GameController.data["helps"]["decrease"].AsInt - 1).ToString();
         textComp.text = GameController.data["helps"]["decrease"].Value;

@@ -16,6 +16,8 @@ public class PowerUpGravity : MonoBehaviour {
     [HideInInspector]
     public bool isBtnEnabled = true;
     public static bool gravityEnabled = false;
+    // Set from the press until the float starts, so a second press during the effect's wait is ignored.
+    bool starting;
 
     void Start() {
         gravityEnabled = false;
@@ -42,7 +44,8 @@ public class PowerUpGravity : MonoBehaviour {
     }
 
     void OnMouseUpAsButton() {
-        if(isBtnEnabled && !gravityEnabled && GameController.data["helps"]["gravity"].AsInt > 0) {
+        if(isBtnEnabled && !gravityEnabled && !starting && GameController.data["helps"]["gravity"].AsInt > 0) {
+            starting = true;
             StartCoroutine(enableGravity());
         }
 
@@ -76,6 +79,7 @@ public class PowerUpGravity : MonoBehaviour {
             }
         }
         gravityEnabled = true;
+        starting = false;
 
         ManageClaw(true);
 

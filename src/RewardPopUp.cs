@@ -29,7 +29,7 @@ public class RewardPopUp : MonoBehaviour {
 	}
 
 	void RandomReward(){
-		randomReward = UnityEngine.Random.Range(0, 1);
+		randomReward = UnityEngine.Random.Range(0, 3);
 
 		GameController.data["stages"][GameController.currentStage]["levels"][GameController.currentLevel]["bonusShowed"] = "1";
 
@@ -44,6 +44,7 @@ public class RewardPopUp : MonoBehaviour {
             GameController.data["coins"] = (GameController.data["coins"].AsInt + randomQuantity).ToString();
             ValueEvents.CoinsUpdateAction();
 		}else if (randomReward == 2){ //BOMB
+            randomQuantity = UnityEngine.Random.Range(1, 3);
             BombImg.SetActive(true);
             GameController.data["helps"]["fixclaw"] = (GameController.data["helps"]["fixclaw"].AsInt + randomQuantity).ToString();
             ValueEvents.FixclawUpdateAction();

@@ -29,8 +29,9 @@ public class ShakeScreen : MonoBehaviour {
         }
         else
         {
-            // Clamps a negative remainder to 0; the camera is not moved back to oldPos here.
+            // Clamps a negative remainder to 0 and puts the camera back at oldPos.
             shakeTime = 0;
+            Camera.main.transform.localPosition = oldPos;
         }
 	}
 

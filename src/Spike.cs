@@ -138,9 +138,9 @@ public class Spike : MonoBehaviour {
 		float value = 0;
 
 		// Fills from 0 to 1 over one phase and restarts. It runs apart from the show/hide
-		// coroutines, so the two can slowly drift out of step. A waitTime of 0 gives 0/0, which is
-		// NaN.
-		while(value < Mathf.Abs(waitTime)){
+		// coroutines, so the two can slowly drift out of step. A waitTime of 0 still enters the
+		// loop, so each restart follows a yield, and the fill reads full.
+		while(value <= Mathf.Abs(waitTime)){
 		value += Time.deltaTime;
 
 		yield return null;

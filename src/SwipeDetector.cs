@@ -14,13 +14,12 @@ public class SwipeDetector : MonoBehaviour {
 	public static float mouseUpTime;
 	public static float mouseDownTime;
 	/// <summary>
-	/// Counts live detectors; Start increments and OnDisable decrements, so re-enabling without a
-	/// new Start throws the count off.
+	/// Counts live detectors; OnEnable increments and OnDisable decrements.
 	/// </summary>
 	public static int numOfSwipeDetectors; // numOfSwipeDetectors should always be 0 or 1
 
 	// Use this for initialization
-	private void Start () {
+	private void OnEnable () {
 		numOfSwipeDetectors++;
 	}
 	

@@ -24,9 +24,10 @@ public class Toy : MonoBehaviour {
 	// Continoues collision detection enabled for a few seconds
 	public void TemporaryContinuousCollision() {
 		// Continuous detection for three seconds stops fast toys passing through colliders; a
-		// repeat call starts a second timer.
+		// repeat call restarts the timer.
 		GetComponent<Rigidbody2D> ().collisionDetectionMode = CollisionDetectionMode2D.Continuous;
-		StartCoroutine (WaitTime ());
+		StopCoroutine ("WaitTime");
+		StartCoroutine ("WaitTime");
 	}
 	// Continues collision detection disabled after a few seconds
 	private IEnumerator WaitTime() {

@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float timeScale = 1f;
         public static float timeSinceLevelLoad { get; internal set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
 
         internal static void Advance(float dt)

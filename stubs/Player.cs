@@ -284,6 +284,14 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in LiveBehaviours()) if (!mb.destroyed) Invoke(mb, name, args);
         }
 
+        /// <summary>The app goes to the background for the given seconds of real time, with no frames in between.</summary>
+        public static void Pause(float seconds)
+        {
+            SendToAll("OnApplicationPause", true);
+            Time.realtimeSinceStartup += seconds;
+            SendToAll("OnApplicationPause", false);
+        }
+
         internal static object Invoke(MonoBehaviour mb, string name, object[] args = null)
         {
             int count = args == null ? 0 : args.Length;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SimpleJSON;
 using UnityEngine;
@@ -194,10 +195,13 @@ public class EconomyTests : GameTest
         Assert.Equal(6, Data["coins"].AsInt);
         Assert.True(CoinTimer.Instance.counting);
         Player.Run(120f, 1f);
-        Assert.Equal("2:59", CoinTimer.Instance.textTime);
+        Assert.Equal("3:00", CoinTimer.Instance.textTime);
         Player.Run(180f, 1f);
         Assert.Equal(7, Data["coins"].AsInt);
         Assert.True(CoinTimer.Instance.counting);
+        Player.Pause(400f);
+        Player.Frame();
+        Assert.Equal(7, Data["coins"].AsInt);
 
         Data["other"]["lastTimeApplicationInactive"] = DateTime.UtcNow.AddDays(-1).ToString(GameController.timeFormat);
         GameController.Instance.SaveData();
@@ -340,13 +344,23 @@ public class EconomyTests : GameTest
         Game.Start();
         Prefabs.Register();
         GameController.currentLevel = 4;
-        GameController.Instance.InstantiatePopUp("Reward");
-        Player.Frame();
-        int gift = Data["diamonds"].AsInt - 100;
-        Assert.InRange(gift, 30, 49);
-        Assert.Equal(gift.ToString(), Label("Quantity"));
+        HashSet<int> kinds = new HashSet<int>();
+        for (int i = 0; i < 60 && kinds.Count < 3; i++)
+        {
+            int[] before = { Data["diamonds"].AsInt, Data["coins"].AsInt, Data["helps"]["fixclaw"].AsInt };
+            GameController.Instance.InstantiatePopUp("Reward");
+            Player.Frame();
+            int[] gain = { Data["diamonds"].AsInt - before[0], Data["coins"].AsInt - before[1], Data["helps"]["fixclaw"].AsInt - before[2] };
+            int kind = Array.FindIndex(gain, g => g != 0);
+            Assert.Single(gain, g => g != 0);
+            Assert.InRange(gain[kind], kind == 0 ? 30 : 1, kind == 0 ? 49 : 2);
+            Assert.Equal(gain[kind].ToString(), Label("Quantity"));
+            kinds.Add(kind);
+            Game.Key(KeyCode.Escape);
+        }
+        Assert.Equal(3, kinds.Count);
         Assert.Equal("1", Data["stages"][0]["levels"][4]["bonusShowed"].Value);
-        Game.Key(KeyCode.Escape);
+        Data["coins"] = "10";
         RewardPopUp.RewardAdvertisement = true;
         GameController.Instance.InstantiatePopUp("Reward");
         Player.Frame();

@@ -156,7 +156,7 @@ public class FeatureTests : GameTest
         UnityEngine.Camera cam = UnityEngine.Camera.main;
         Vector3 corner = cam.ViewportToWorldPoint(new Vector3(0, 0, 0));
         Assert.True(new Vector3(corner.x + 0.7f, corner.y + 0.705f, 0) == GameObject.Find("Back").transform.position);
-        Assert.True(new Vector3(corner.x + 0.5f, -corner.y + 0.5f, 0) == GameObject.Find("Counter").transform.position);
+        Assert.True(new Vector3(corner.x + 0.5f, -corner.y - 0.5f, 0) == GameObject.Find("Counter").transform.position);
         Assert.True(new Vector3(-corner.x - 2.3f, corner.y + 0.7f, 0) == GameObject.Find("Down").transform.position);
         Assert.True(new Vector3(1.26f, -corner.y - 0.7f, 0) == GameObject.Find("Coins").transform.position);
         Assert.True(new Vector3(corner.x + 2.7f, -corner.y - 0.7f, 0) == GameObject.Find("Diamonds").transform.position);

@@ -157,17 +157,17 @@ public class LevelTests : GameTest
     {
         Game.Start();
         Level.Play();
-        Spike[] spikes = new Spike[2];
+        Spike[] spikes = new Spike[3];
         Game.Build(() =>
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 3; i++)
             {
                 GameObject holder = Game.Obj("Holder" + i);
                 foreach (string end in new[] { "Top", "Bottom" })
                     Game.Add<Image>("TimerImg", Game.Obj("Canvas", Game.Obj(end, holder)));
                 spikes[i] = Game.Obj("Spike", holder, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Spike)).GetComponent<Spike>();
                 spikes[i].showHideEnabled = true;
-                spikes[i].waitTime = i == 0 ? 2 : -1;
+                spikes[i].waitTime = new[] { 2, -1, 0 }[i];
             }
         });
         Player.Frame();
@@ -176,6 +176,7 @@ public class LevelTests : GameTest
         Player.Run(1.05f);
         Assert.Equal(0.5f, GameObject.Find("Holder0").transform.Find("Top/Canvas/TimerImg").GetComponent<Image>().fillAmount, 1);
         Assert.True(spikes[1].GetComponent<Collider2D>().enabled);
+        Assert.Equal(1f, GameObject.Find("Holder2").transform.Find("Top/Canvas/TimerImg").GetComponent<Image>().fillAmount);
         Player.Run(1f);
         Assert.False(spikes[0].GetComponent<SpriteRenderer>().enabled);
         Assert.False(spikes[0].GetComponent<Collider2D>().enabled);

@@ -52,8 +52,8 @@ public class PowerUpTests : GameTest
     {
         Game.Start();
         Level.Play(0, 2);
-        Data["helps"]["gravity"] = "1";
-        Data["helps"]["decrease"] = "1";
+        Data["helps"]["gravity"] = "2";
+        Data["helps"]["decrease"] = "2";
         Game.Build(Panel);
         Player.Frame();
         Assert.True(Shown("Go") && Shown("BombHint"));
@@ -94,12 +94,13 @@ public class PowerUpTests : GameTest
         Player.Run(1f);
         Player.Click(GameObject.Find("Gravity"));
         Assert.False(Shown("GravityHint"));
+        Player.Click(GameObject.Find("Gravity"));
         Player.Run(1.25f);
         Assert.True(PowerUpGravity.gravityEnabled);
         Assert.Equal(new[] { 0f, 1f, 0f }, Level.toys.Select(t => t.GetComponent<Rigidbody2D>().gravityScale));
         Assert.True(Level.toys[0].transform.GetChild(0).gameObject.activeSelf);
         Assert.True(Claw.Instance.leftPart.GetComponent<Rigidbody2D>().isKinematic);
-        Assert.Equal("0", Data["helps"]["gravity"].Value);
+        Assert.Equal("1", Data["helps"]["gravity"].Value);
         Input.acceleration = new Vector3(0.5f, -0.4f, 0);
         Rigidbody2D floating = Level.toys[2].GetComponent<Rigidbody2D>();
         Player.Frame();
@@ -115,12 +116,13 @@ public class PowerUpTests : GameTest
         Player.Run(1f);
         Player.Click(GameObject.Find("Decrease"));
         Assert.False(Shown("DecreaseHint"));
+        Player.Click(GameObject.Find("Decrease"));
         Player.Run(1.25f);
         Player.Click(GameObject.Find("Decrease"));
         Player.Run(1.25f);
         Assert.Equal(new[] { 0.75f, 0.525f, 0.75f }, Level.toys.Select(t => (float)System.Math.Round(t.transform.localScale.x, 4)));
         Assert.True(PowerUpDecrease.decreaseEnabled);
-        Assert.Equal("0", Data["helps"]["decrease"].Value);
+        Assert.Equal("1", Data["helps"]["decrease"].Value);
     }
 
     [Fact]

@@ -72,6 +72,7 @@ static class Prefabs
             reward.quantityText = Game.Text("Quantity", popUp);
             reward.DiamondImg = Hidden("DiamondImg", popUp);
             reward.CoinImg = Hidden("CoinImg", popUp);
+            reward.BombImg = Hidden("BombImg", popUp);
         });
         Game.Prefab("WheelOfFortune", popUp =>
         {
