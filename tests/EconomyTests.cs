@@ -9,7 +9,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10-13: fix claw, fix toys, buy time and the level timer, coins, shop and store, rewards.</summary>
+/// <summary>Fix claw, fix toys, buy time and the level timer, coins, shop and store, rewards.</summary>
 public class EconomyTests : GameTest
 {
     static JSONNode Data { get { return GameController.data; } }

@@ -5,7 +5,7 @@ using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 16-19: targets and the toy collection, helpers, sound and effects, analytics and Everyplay.</summary>
+/// <summary>Targets and the toy collection, helpers, sound and effects, analytics and Everyplay.</summary>
 public class FeatureTests : GameTest
 {
     static JSONNode Data { get { return GameController.data; } }

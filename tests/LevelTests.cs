@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-/// <summary>Jobs 7-9: playing a level, hazards and obstacles, the result.</summary>
+/// <summary>Playing a level, hazards and obstacles, the result.</summary>
 public class LevelTests : GameTest
 {
     static JSONNode Data { get { return GameController.data; } }

@@ -6,7 +6,7 @@ using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2-6 and 20: pop-ups and the back key, scene changes, main menu, stages, level strip, save-data operations.</summary>
+/// <summary>Pop-ups and the back key, scene changes, main menu, stages, level strip, save-data operations.</summary>
 public class NavigationTests : GameTest
 {
     static JSONNode Data { get { return GameController.data; } }

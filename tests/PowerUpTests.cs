@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 14 and 15: power-ups with their tutorial, on-screen tutorials and the tutorial pop-up.</summary>
+/// <summary>Power-ups with their tutorial, on-screen tutorials and the tutorial pop-up.</summary>
 public class PowerUpTests : GameTest
 {
     static JSONNode Data { get { return GameController.data; } }
