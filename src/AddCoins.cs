@@ -15,16 +15,16 @@ public class AddCoins : MonoBehaviour {
 
 	void Start(){
 		if (Action == Actions.Buy) {
-			textPrice.text = "" + 250;
+			textPrice.text = "" + Shop.coins0Price;
 		} else if (Action == Actions.Free) {
 			CheckAdAvailability ();
 		}
 	}
 	static public void BuyCoins (){
 		// The balance is checked here too because the back-key routing calls BuyCoins directly.
-		if (GameController.data ["diamonds"].AsInt >= 250) {
-			IAP.DebitBalance (250);
-			GameController.data ["coins"] = "" + (GameController.data ["coins"].AsInt + 10);
+		if (GameController.data ["diamonds"].AsInt >= Shop.coins0Price) {
+			IAP.DebitBalance (Shop.coins0Price);
+			GameController.data ["coins"] = "" + (GameController.data ["coins"].AsInt + Shop.coins0Gain);
 			ValueEvents.CoinsUpdateAction ();
 			ValueEvents.DiamondsUpdateAction ();
 			GameController.Instance.SaveData ();
@@ -32,14 +32,14 @@ public class AddCoins : MonoBehaviour {
 	}
 
 	static public void BuyCoinsButton(){
-		if (GameController.data ["diamonds"].AsInt >= 250) {
+		if (GameController.data ["diamonds"].AsInt >= Shop.coins0Price) {
 			BuyCoins ();
 			GameController.Instance.backButton ();
 			LevelPopups.Instance.Show ();
 		} else {
 			// For example, 180 diamonds gives a required value of 70, which is passed to the
 			// diamond shop.
-			int required = 250 - GameController.data ["diamonds"].AsInt;
+			int required = Shop.coins0Price - GameController.data ["diamonds"].AsInt;
 			ShopBuyDiamonds.required = required;
 			GameController.Instance.InstantiatePopUp ("Shop/BuyDiamonds");
 		}

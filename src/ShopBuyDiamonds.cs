@@ -10,11 +10,11 @@ public class ShopBuyDiamonds : MonoBehaviour {
 	void Start ()
     {
         isActive = true;
-        if (required < 300) {
+        if (required < Shop.diamonds0Gain) {
 			g0.SetActive (true);
-		}else if (required < 700) {
+		}else if (required < Shop.diamonds1Gain) {
 			g1.SetActive (true);
-		}else if (required < 1600) {
+		}else if (required < Shop.diamonds2Gain) {
 			g2.SetActive (true);
 		}else{
 			g3.SetActive (true);
