@@ -17,8 +17,8 @@ public class BasketTrigger : MonoBehaviour {
 	void OnTriggerExit2D(Collider2D other){
 		Toy toy = other.GetComponent<Toy>();
 		if(!LevelController.Instance.resultShowed && other.tag == "Toy" && toy != null && !toy.collected &&
-			(basketTurned ? ((other.transform.position.y > transform.position.y) ? true : false) : ((other.transform.position.y < transform.position.y) ? true : false)) &&
-			((basketTurned ? ((other.transform.position.x <= Left.transform.position.x && other.transform.position.x >= Right.transform.position.x) ? true : false) : ((other.transform.position.x >= Left.transform.position.x && other.transform.position.x <= Right.transform.position.x) ? true : false))) && (other.GetType() == typeof(PolygonCollider2D))){
+			(basketTurned ? other.transform.position.y > transform.position.y : other.transform.position.y < transform.position.y) &&
+			(basketTurned ? (other.transform.position.x <= Left.transform.position.x && other.transform.position.x >= Right.transform.position.x) : (other.transform.position.x >= Left.transform.position.x && other.transform.position.x <= Right.transform.position.x)) && (other.GetType() == typeof(PolygonCollider2D))){
 				
 			// Shrinks the toy to 70% and restores gravity so it visibly falls into the basket.
 			other.transform.localScale = new Vector3(other.transform.localScale.x * 0.7f, other.transform.localScale.y * 0.7f, 1);

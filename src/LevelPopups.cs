@@ -192,8 +192,7 @@ public class LevelPopups : MonoBehaviour
     {  
         // Needs 70% of the max stars per earlier stage, truncated; e.g. maxStageStars 36 and index
         // 2 give (int)50.4 = 50.
-        int stage = (int)(0.7f * GameController.data["maxStageStars"].AsInt * index);		
-        return stage;
+        return (int)(0.7f * GameController.data["maxStageStars"].AsInt * index);
     }
 
     public static void StageUnlockAction(int index, bool showCongratulations)

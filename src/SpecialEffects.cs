@@ -89,7 +89,7 @@ public class SpecialEffects : MonoBehaviour {
 
     private ParticleSystem instantiate(ParticleSystem prefab, Vector3 position)
     {
-        ParticleSystem ParticleEffect = Instantiate(prefab, position, Quaternion.identity) as ParticleSystem;
+        ParticleSystem ParticleEffect = Instantiate(prefab, position, Quaternion.identity);
         // The object is destroyed after startLifetime, so particles emitted later in the system's
         // run can be cut off.
         Destroy(ParticleEffect.gameObject, ParticleEffect.startLifetime);
@@ -98,7 +98,7 @@ public class SpecialEffects : MonoBehaviour {
 
     private ParticleSystem instantiateWithAutoDestroy(ParticleSystem prefab, Vector3 position)
     {
-        ParticleSystem Effect = Instantiate(prefab, position, Quaternion.identity) as ParticleSystem;
+        ParticleSystem Effect = Instantiate(prefab, position, Quaternion.identity);
         // No Destroy is scheduled here; removing the instance is left to the added ShopEffectIssue
         // component.
         Effect.gameObject.AddComponent<ShopEffectIssue>().skippedFirstEvent = true; 
