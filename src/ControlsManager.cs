@@ -28,11 +28,11 @@ public class ControlsManager : MonoBehaviour
         joystickDot.GetComponent<Image>().enabled = controlsEnabled;
         bgHolder.GetComponent<Image>().enabled = controlsEnabled;
         // Every child must have ClawControls and Button, or this throws.
-        foreach (Transform claw in transform)
+        foreach (Transform control in transform)
         {            
             // Releases each button first so no motor keeps running after controls change state.
-            claw.GetComponent<ClawControls>().BtnUp();
-            claw.GetComponent<Button>().interactable = controlsEnabled;
+            control.GetComponent<ClawControls>().BtnUp();
+            control.GetComponent<Button>().interactable = controlsEnabled;
         }
     }
 

@@ -50,8 +50,8 @@ public class ResultScreen : MonoBehaviour {
         GameObject obstacles = GameObject.Find("Obstacles");
         obstacles.SetActive(false);
 
-        GameObject toucHolder = GameObject.Find("TouchHolder");
-        toucHolder.SetActive(false);
+        GameObject touchHolder = GameObject.Find("TouchHolder");
+        touchHolder.SetActive(false);
     }
 
 	public static int CalculateStars(){

@@ -47,8 +47,8 @@ public class StagesScene : MonoBehaviour {
 		// distance 1, decrease 0.5 * 0.6 = 0.3, alpha 0.7.
 		if (transform.position.x >= -2 && transform.position.x <= 2) {
 			float distance = 2 - Mathf.Abs (transform.position.x);
-			float deacreaseAmunt = Mathf.Abs(distance/2 - 1) * opacity;
-			color.a = 1 - deacreaseAmunt;
+			float decreaseAmount = Mathf.Abs(distance/2 - 1) * opacity;
+			color.a = 1 - decreaseAmount;
 		} else {
 			// Outside the centre band every icon stays at the floor alpha, 0.4 with the default
 			// opacity.
