@@ -9,9 +9,6 @@ using UnityEngine.Analytics;
 /// </summary>
 public class AnalyticsController : MonoBehaviour
 {
-    public AnalyticsController()
-    {
-    }
     void Start()
     {   
         

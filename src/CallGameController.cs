@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class CallGameController : MonoBehaviour {
 
-    public CallGameController()
-    {
-           
-    }
 	void Awake () {
         // Frame rate is set here on every scene load, not only on the first.
         Application.targetFrameRate = 62;

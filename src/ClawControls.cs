@@ -145,12 +145,9 @@ public class ClawControls : MonoBehaviour
     {
         if (ControlsManager.Instance.CheckIfControlsEnabled() && Time.timeScale != 0)
         {
-            if (ControlsManager.Instance.CheckIfControlsEnabled() && Time.timeScale != 0)
-            {
-                JointMotor2D jointMotor2D = Claw.Instance.chainMoverSlider2D.motor;
-                jointMotor2D.motorSpeed = 0;
-                Claw.Instance.chainMoverSlider2D.motor = jointMotor2D;
-            }
+            JointMotor2D jointMotor2D = Claw.Instance.chainMoverSlider2D.motor;
+            jointMotor2D.motorSpeed = 0;
+            Claw.Instance.chainMoverSlider2D.motor = jointMotor2D;
         }
     }
 }

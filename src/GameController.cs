@@ -261,8 +261,7 @@ public class GameController : MonoBehaviour {
 		if (ZIndexes.Count == 0) {
 			ZIndexes.Add (zind);
 		} else {
-			float zin = ZIndexes [ZIndexes.Count - 1];
-			zind = zin - 1.0f;
+			zind = ZIndexes [ZIndexes.Count - 1] - 1.0f;
 			ZIndexes.Add (zind);
 		}
 
