@@ -18,7 +18,6 @@ public class SwipeDetector : MonoBehaviour {
 	/// </summary>
 	public static int numOfSwipeDetectors; // numOfSwipeDetectors should always be 0 or 1
 
-	// Use this for initialization
 	private void OnEnable () {
 		numOfSwipeDetectors++;
 	}
